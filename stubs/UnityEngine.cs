@@ -84,7 +84,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour script in Live.ToArray())
             {
-                if (script.enabled && Live.Contains(script))
+                if (script.enabled)
                 {
                     Call(script, "Update");
                 }
@@ -405,6 +405,12 @@ namespace UnityEngine.UI
     {
         public Color color;
         public Sprite sprite;
-        public float fillAmount = 1;
+        float fill = 1;
+
+        public float fillAmount
+        {
+            get { return fill; }
+            set { fill = Math.Clamp(value, 0, 1); }
+        }
     }
 }

@@ -20,6 +20,11 @@ namespace UnityEngine
         {
             PlayerLoop.Kept.Add(target);
         }
+
+        // Memory here is the runtime's own: there is nothing to release.
+        public static void Destroy(Object target)
+        {
+        }
     }
 
     public class MonoBehaviour : Object
@@ -336,7 +341,7 @@ namespace UnityEngine
         RGB24
     }
 
-    public class Texture2D
+    public class Texture2D : Object
     {
         readonly int width, height;
         readonly byte[] pixels;

@@ -66,7 +66,7 @@ namespace SmartLocalization
             ShareText.text = languageManager.GetTextValue("Share");
             Timer = 60;
             LevelCounter = 1;
-            Constract();
+            Construct();
         }
         
         public void TouchDetect(int CubeNumber) {
@@ -90,7 +90,7 @@ namespace SmartLocalization
             Debug.Log(LevelCounter);
         }
        
-        void Constract() {
+        void Construct() {
             FaultNumber = 0;
             Fault1.sprite = Gray;
             Fault2.sprite = Gray;
@@ -251,7 +251,7 @@ namespace SmartLocalization
             if (CubeNumber == CubeRandomNumber)
             {
                 LevelCounter++;
-                Constract();
+                Construct();
                 SkorText.text = languageManager.GetTextValue("Score")+" " + (LevelCounter - 1);
                 Debug.Log("Bildin!");
             }

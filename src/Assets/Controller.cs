@@ -79,7 +79,7 @@ namespace SmartLocalization
                 
                 Timer -= Time.deltaTime;
                 TimerText.text = Timer.ToString("00");
-                ProgressCircle.fillAmount -= 0.0166666675f * Time.deltaTime;
+                ProgressCircle.fillAmount -= 1f / 60 * Time.deltaTime;
 
 
                 if (Timer <= 0)
